@@ -1,0 +1,47 @@
+using NLog;
+using System.IO;
+using System.Text;
+
+namespace DorvaZo.Shared
+{
+    public class NLogTextWriter : TextWriter
+    {
+        protected Logger logger;
+        protected StringBuilder buffer;
+        protected LogLevel level;
+
+        public NLogTextWriter(Logger _logger, LogLevel _level)
+        {
+            logger = _logger;
+            level = _level;
+            buffer = new StringBuilder();
+        }
+
+        public override void Write(char value)
+        {
+            switch (value)
+            {
+                case '\n':
+                    // Newline is ignored
+                    break;
+                // Only a carriage return ends an entry, so "\r\n" yields one log line. Text ending
+                // in a bare "\n" stays buffered.
+                case '\r':
+                    logger.Log(level, buffer.ToString());
+                    buffer.Clear();
+                    break;
+                default:
+                    buffer.Append(value);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Whole strings go straight to the log, newlines included, without touching characters
+        /// still buffered.
+        /// </summary>
+        public override void Write(string value) => logger.Log(level, value);
+
+        public override Encoding Encoding => Encoding.UTF8;
+    }
+}
