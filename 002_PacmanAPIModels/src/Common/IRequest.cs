@@ -1,0 +1,9 @@
+namespace PacmanAPI.Models.Common
+{
+    /// <summary>
+    /// Marks a model that is sent to the API.
+    /// </summary>
+    public interface IRequest
+    {
+    }
+}
