@@ -54,8 +54,9 @@ namespace DorvaZo
         {
             foreach (var field in fields)
             {
+                // Mono's NumericUpDown does not take typed text into Value, so the text is read first.
                 if (field.Value is NumericUpDown number)
-                    field.Key.SetValue(sett, (int)number.Value);
+                    field.Key.SetValue(sett, int.TryParse(number.Text, out int typed) ? typed : (int)number.Value);
                 else
                     field.Key.SetValue(sett, field.Value.Text);
             }

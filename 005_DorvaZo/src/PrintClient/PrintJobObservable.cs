@@ -35,7 +35,7 @@ namespace DorvaZo.PrintClient
 			return Observable.Create<PrintJobEvent>(
 				async (observer, cancellationtoken) => {
 					//get the pushdata stream
-					var stream = await psch.hc.GetStreamAsync("NewJobPush/" + sett.Username + "/" + sett.PrinterQueueNumber);
+					var stream = await psch.hc.GetStreamAsync("NewJobPush/" + sett.Account + "/" + sett.PrinterQueueNumber);
 
 					// A second reader over the same stream may buffer past the first line, so data
 					// meant for the loop reader can be lost.
