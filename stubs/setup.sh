@@ -19,7 +19,9 @@ dotnet build "$ROOT/DorvaZo.sln" -nologo -v q -clp:ErrorsOnly || return 1
 gcc -shared -fPIC -O2 -o "$ROOT/stubs/winspool/libwinspool.Drv.so" "$ROOT/stubs/winspool/winspool.c" || return 1
 mkdir -p "$WINSPOOL_DIR/$PRINTER"
 
-# A cups-pdf printer of the same name takes what is printed through System.Drawing.
+# A cups-pdf printer of the same name takes what is printed through System.Drawing; each job's
+# PDF gets its job number in front, so jobs with the same title do not overwrite each other.
+sed -i 's/^#\?Label .*/Label 1/' /etc/cups/cups-pdf.conf
 pgrep -x cupsd >/dev/null || cupsd || return 1
 for i in $(seq 50); do lpstat -r >/dev/null 2>&1 && break; sleep 0.1; done
 lpstat -p "$PRINTER" >/dev/null 2>&1 || lpadmin -p "$PRINTER" -E -v cups-pdf:/ -m lsb/usr/cups-pdf/CUPS-PDF_noopt.ppd 2>/dev/null || return 1

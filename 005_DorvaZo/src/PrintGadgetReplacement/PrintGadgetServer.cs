@@ -138,12 +138,10 @@ namespace DorvaZo.PrintGadgetReplacement
 				setts.Load();
 				if (filename.EndsWith(".evvito", StringComparison.OrdinalIgnoreCase))
 				{
-					string[] parts = filename.Split('\\');
-					string name = parts[parts.Length - 1];
+					string name = Path.GetFileName(filename);
 
-					// Strips the 9-character ".evvito" extension plus one more character, e.g.
-					// "job1.evvito" gives "job".
-					string extractPath = Path.Combine(Path.GetTempPath(), name.Substring(0, name.Length - 10));
+					// Strips the ".evvito" extension, e.g. "job1.evvito" gives "job1".
+					string extractPath = Path.Combine(Path.GetTempPath(), name.Substring(0, name.Length - ".evvito".Length));
 					if (!Directory.Exists(extractPath))
 					{
 						Directory.CreateDirectory(extractPath);
