@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using DorvaZo.Shared;
+using Evvito.API.Interface.Client;
+using NLog;
+using NLog.Config;
+using NLog.Targets;
+using PrintServer.Models;
+using Xunit;
+
+namespace DorvaZo.Tests
+{
+    public class PrintQueueTests
+    {
+        private class Watching : IPrintJobSubscriber
+        {
+            public PrintQueue Queue;
+            public int CountWhenAlerted = -1;
+            public void AlertNew() => CountWhenAlerted = Queue.Count;
+        }
+
+        private class Broken : IPrintJobSubscriber
+        {
+            public void AlertNew() => throw new IOException("gone");
+        }
+
+        [Fact]
+        public void AddQueuesTheJobThenAlertsEverySubscriberAndDropsBrokenOnes()
+        {
+            var queue = new PrintQueue();
+            var stream = new MemoryStream();
+            var watching = new Watching() { Queue = queue };
+            var streamed = new PrintJobSubscriberStream(stream);
+            queue.Subscribers.AddRange(new IPrintJobSubscriber[] { streamed, new Broken(), watching });
+
+            queue.Add(new PrintJob() { Name = "one" });
+
+            Assert.Equal(1, watching.CountWhenAlerted);
+            Assert.Equal("NewJobs\n", Encoding.UTF8.GetString(stream.ToArray()));
+            Assert.Equal(new IPrintJobSubscriber[] { streamed, watching }, queue.Subscribers);
+        }
+
+        [Fact]
+        public void GetHandsOutJobsInOrderThenNull()
+        {
+            var queue = new PrintQueue();
+            queue.Add(new PrintJob() { Name = "first" });
+            queue.Add(new PrintJob() { Name = "second" });
+
+            Assert.Equal("first", queue.Get().Name);
+            Assert.Equal("second", queue.Get().Name);
+            Assert.Null(queue.Get());
+            Assert.False(queue.CanGet());
+        }
+    }
+
+    public class NLogTextWriterTests
+    {
+        [Fact]
+        public void CarriageReturnEndsAnEntryNewlineIsDroppedAndStringsLogWhole()
+        {
+            var target = new MemoryTarget() { Layout = "${message}" };
+            var config = new LoggingConfiguration();
+            config.AddRuleForAllLevels(target);
+            var logger = new LogFactory(config).GetLogger("test");
+            var writer = new NLogTextWriter(logger, LogLevel.Info);
+
+            foreach (char c in "first\r\nsecond\n")
+                writer.Write(c);
+            writer.Write("whole\nline");
+            writer.Write('\r');
+
+            Assert.Equal(new[] { "first", "whole\nline", "second" }, target.Logs);
+        }
+    }
+
+    public class ApiClientTests : IClassFixture<StandIn>
+    {
+        private readonly StandIn standIn;
+
+        public ApiClientTests(StandIn _standIn)
+        {
+            standIn = _standIn;
+        }
+
+        [Fact]
+        public async Task LoginKeepsAUtcTokenAndARefusalCarriesTheServersError()
+        {
+            var client = new ClientHelper(standIn.Server.BaseURL + "/api/", "test", Guid.NewGuid());
+            Assert.False(client.BearerToken.IsValid());
+
+            await client.GetBearerToken(StandIn.User, StandIn.Password);
+            Assert.True(client.BearerToken.IsValid());
+            Assert.InRange(client.BearerToken.TokenExpiryTime, DateTime.UtcNow.AddSeconds(3500), DateTime.UtcNow.AddSeconds(3600));
+            Assert.NotNull(client.BearerToken.refreshToken);
+
+            var e = await Assert.ThrowsAsync<WebAPIException>(() => client.GetBearerToken(StandIn.User, "wrong"));
+            Assert.Equal("The user name or password is incorrect.", e.Message);
+        }
+
+        [Fact]
+        public async Task PrintServerClientSendsTheTokenAndReturnsNullWhenTheQueueIsEmpty()
+        {
+            var api = new ClientHelper(standIn.Server.BaseURL + "/api", "test", Guid.Empty);
+            await api.GetBearerToken(StandIn.User, StandIn.Password);
+            var printServer = new PrintServer.Client.ClientHelper(standIn.Server.BaseURL + "/print", "test");
+            string account = Guid.NewGuid().ToString("N");
+
+            await Assert.ThrowsAsync<HttpRequestException>(() => printServer.GetPrintJob(account, 1));
+            printServer.BearerToken = api.BearerToken;
+            Assert.Null(await printServer.GetPrintJob(account, 1));
+        }
+    }
+}
