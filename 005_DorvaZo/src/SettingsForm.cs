@@ -32,7 +32,6 @@ namespace DorvaZo
                     field = new NumericUpDown() { Maximum = int.MaxValue, Value = (int)p.GetValue(sett) };
                 else
                     field = new TextBox() { Text = (string)p.GetValue(sett), UseSystemPasswordChar = p.Name == "Password" };
-                field.Name = p.Name;
                 field.Width = 300;
                 fields[p] = field;
                 table.Controls.Add(new Label() { Text = p.Name, AutoSize = true, Anchor = AnchorStyles.Left });

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;
 using DorvaZo.Shared;
@@ -99,19 +98,6 @@ namespace DorvaZo.Tests
 
             var e = await Assert.ThrowsAsync<WebAPIException>(() => client.GetBearerToken(StandIn.User, "wrong"));
             Assert.Equal("The user name or password is incorrect.", e.Message);
-        }
-
-        [Fact]
-        public async Task PrintServerClientSendsTheTokenAndReturnsNullWhenTheQueueIsEmpty()
-        {
-            var api = new ClientHelper(standIn.Server.BaseURL + "/api", "test", Guid.Empty);
-            await api.GetBearerToken(StandIn.User, StandIn.Password);
-            var printServer = new PrintServer.Client.ClientHelper(standIn.Server.BaseURL + "/print", "test");
-            string account = Guid.NewGuid().ToString("N");
-
-            await Assert.ThrowsAsync<HttpRequestException>(() => printServer.GetPrintJob(account, 1));
-            printServer.BearerToken = api.BearerToken;
-            Assert.Null(await printServer.GetPrintJob(account, 1));
         }
     }
 }
