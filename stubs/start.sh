@@ -21,10 +21,6 @@ PIPE="evvitoprint$(hostname)-$(id -un)"
 mkdir -p /pipe
 ln -sfn "/tmp/CoreFxPipe_$PIPE" "/pipe/$PIPE"
 
-# Mono's Process.Start opens a URL with xdg-open: the stand-in notes it in a file.
-export PATH="$ROOT/stubs/bin:$PATH"
-export XDG_OPEN_LOG=$WORK/opened-pages.txt
-
 if [ -z "$DISPLAY" ]; then
     export DISPLAY=:99
     if [ ! -e /tmp/.X11-unix/X99 ]; then
@@ -40,8 +36,8 @@ Settings to type in (right-click the tray icon, Settings):
   APIURL http://127.0.0.1:$PORT/api   PrintServerURL http://127.0.0.1:$PORT/print   WebsiteURL http://127.0.0.1:$PORT
   PrinterName $PRINTER   PrinterQueueNumber 1
   SpreadsheetDirectory $WORK/spreadsheets   SpreadsheetConfigNumber 1
-Raw labels (ZPL, EPL) land in $WINSPOOL_DIR/$PRINTER, PDFs and images as PDFs in $PDF_DIR,
-opened pages in $XDG_OPEN_LOG; the stand-in server logs to $WORK/server.log. Display: $DISPLAY
+Raw labels (ZPL, EPL) land in $WINSPOOL_DIR/$PRINTER, PDFs and images as PDFs in $PDF_DIR;
+the stand-in server logs to $WORK/server.log. Display: $DISPLAY
 TXT
 
 ARGS=()

@@ -140,6 +140,9 @@ namespace DorvaZo
             Properties.Settings.Default.PrintClientStartup = this.TsPrinting.Checked;
             Properties.Settings.Default.Save();
             ExitThread();
+            // Under Mono, watcher threads still running when Main returns are aborted and their
+            // report waits for ever on the ended UI thread; Environment.Exit ends them with the process.
+            Environment.Exit(0);
         }
 
         void SettingsItem_Click(object sender, EventArgs e)
