@@ -127,7 +127,7 @@ namespace StandInServer
                     var subscriber = new PrintJobSubscriberStream(response.OutputStream);
                     subscriber.streamwriter.Write("Connected\n");
                     subscriber.streamwriter.Flush();
-                    lock (queue)
+                    lock (queue.Subscribers)
                         queue.Subscribers.Add(subscriber);
                     break;
                 case "GET PrintJob":

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using DorvaZo.Shared;
 using Evvito.API.Interface.Client;
@@ -23,7 +26,11 @@ namespace DorvaZo.Tests
 
         private class Broken : IPrintJobSubscriber
         {
-            public void AlertNew() => throw new IOException("gone");
+            public void AlertNew()
+            {
+                Thread.Sleep(1);
+                throw new IOException("gone");
+            }
         }
 
         [Fact]
@@ -40,6 +47,29 @@ namespace DorvaZo.Tests
             Assert.Equal(1, watching.CountWhenAlerted);
             Assert.Equal("NewJobs\n", Encoding.UTF8.GetString(stream.ToArray()));
             Assert.Equal(new IPrintJobSubscriber[] { streamed, watching }, queue.Subscribers);
+        }
+
+        [Fact]
+        public void ConcurrentAddsDropEachBrokenSubscriberOnceAndKeepTheRest()
+        {
+            var queue = new PrintQueue();
+            var watching = new Watching() { Queue = queue };
+            queue.Subscribers.Add(watching);
+            for (int i = 0; i < 40; i++)
+                queue.Subscribers.Add(new Broken());
+            var failures = new ConcurrentQueue<Exception>();
+            var adders = Enumerable.Range(0, 4).Select(i => new Thread(() =>
+            {
+                try { queue.Add(new PrintJob() { Name = "job" + i }); }
+                catch (Exception e) { failures.Enqueue(e); }
+            })).ToList();
+
+            adders.ForEach(t => t.Start());
+            adders.ForEach(t => t.Join());
+
+            Assert.Empty(failures);
+            Assert.Equal(4, queue.Count);
+            Assert.Equal(new IPrintJobSubscriber[] { watching }, queue.Subscribers);
         }
 
         [Fact]

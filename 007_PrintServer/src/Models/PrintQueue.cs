@@ -15,12 +15,13 @@ namespace PrintServer.Models
         [JsonIgnore]
         public virtual User Owner { get; set; }
         /// dont' serialize - used to hold real time connections to printers that want notice of events, i.e. new print jobs
+        /// Add locks this list while it alerts, so a subscriber is added under lock (Subscribers) too.
         [JsonIgnore]
         public List<IPrintJobSubscriber> Subscribers { get; set; }
 
         /// <summary>
         /// ConcurrentQueue keeps Enqueue and TryDequeue safe across threads; Subscribers is a plain
-        /// List with no such guarantee.
+        /// List, so Add walks it under a lock.
         /// </summary>
         protected ConcurrentQueue<PrintJob> ThePrintQueue { get; set; }
 
@@ -72,18 +73,21 @@ namespace PrintServer.Models
             // failing subscriber never blocks the enqueue.
             ThePrintQueue.Enqueue(input);
             // Walks backwards so RemoveAt on a failed subscriber does not shift the indexes still
-            // to be visited.
-            for (int theConsumerNum = Subscribers.Count-1; theConsumerNum >= 0; theConsumerNum--)
+            // to be visited; the lock keeps other Adds and subscribers off the list meanwhile.
+            lock (Subscribers)
             {
-                try
+                for (int theConsumerNum = Subscribers.Count-1; theConsumerNum >= 0; theConsumerNum--)
                 {
-                    Subscribers[theConsumerNum].AlertNew();
+                    try
+                    {
+                        Subscribers[theConsumerNum].AlertNew();
                     
-                }
-                catch 
-                { 
-                    // could not talk to subscriber - remove from subscriber list
-                    Subscribers.RemoveAt(theConsumerNum);
+                    }
+                    catch 
+                    { 
+                        // could not talk to subscriber - remove from subscriber list
+                        Subscribers.RemoveAt(theConsumerNum);
+                    }
                 }
             }
                 
