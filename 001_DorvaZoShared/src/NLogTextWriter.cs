@@ -38,9 +38,14 @@ namespace DorvaZo.Shared
 
         /// <summary>
         /// Whole strings go straight to the log, newlines included, without touching characters
-        /// still buffered.
+        /// still buffered. The bare newline that WriteLine(string) writes after its text on Mono
+        /// and newer runtimes is not an entry of its own.
         /// </summary>
-        public override void Write(string value) => logger.Log(level, value);
+        public override void Write(string value)
+        {
+            if (value != NewLine)
+                logger.Log(level, value);
+        }
 
         public override Encoding Encoding => Encoding.UTF8;
     }
