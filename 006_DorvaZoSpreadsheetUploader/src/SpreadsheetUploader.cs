@@ -236,6 +236,7 @@ namespace DorvaZo.SpreadsheetUploader
             catch (Exception err)
             {
                 logger.Error("Couldn't start spreadsheet upload, reason:" + err.Message);
+                hubConnection.Stop();
                 throw new Exception("Couldn't start spreadsheet upload, reason:" + err.Message);
             }
             // An empty handle means the server chose to skip this spreadsheet; hadenough is set so
@@ -254,6 +255,7 @@ namespace DorvaZo.SpreadsheetUploader
             catch (Exception err)
             {
                 logger.Error("Couldn't get config from server:" + err.Message);
+                hubConnection.Stop();
                 throw new Exception("Couldn't start spreadsheet upload, reason:" + err.Message);
             }
 
@@ -262,6 +264,7 @@ namespace DorvaZo.SpreadsheetUploader
             if (dscc.ProtocolVersion < (decimal)2.0)
             {
                 logger.Error("Server software too old (not version 2)");
+                hubConnection.Stop();
                 throw new Exception("Couldn't start spreadsheet upload- you have prerelease software and the server hasn't been updated yet");
             }
 
@@ -279,6 +282,7 @@ namespace DorvaZo.SpreadsheetUploader
                 catch (Exception err)
                 {
                     logger.Error("Couldn't open output filename " + toutputfilename + "because " + err.Message);
+                    hubConnection.Stop();
                     throw new Exception("Couldn't open output filename " + outputfilename, err);
                 }
             }
@@ -292,6 +296,8 @@ namespace DorvaZo.SpreadsheetUploader
                 catch (Exception err)
                 {
                     logger.Error("Couldn't open output filename " + tarchivefilename + "because " + err.Message);
+                    output?.Close();
+                    hubConnection.Stop();
                     throw new Exception("Couldn't open archive filename", err);
                 }
             }
@@ -304,6 +310,9 @@ namespace DorvaZo.SpreadsheetUploader
                 }
                 catch (Exception err)
                 {
+                    output?.Close();
+                    archive?.Close();
+                    hubConnection.Stop();
                     throw new Exception("Couldn't open error filename", err);
                 }
             }else
@@ -341,33 +350,42 @@ namespace DorvaZo.SpreadsheetUploader
 
             string line;
             int rowcount = 0;
-            // Stops at end of file, or once the server sends EndUpload; the remaining rows are
-            // then never sent.
-            while ((line = fs.ReadLine()) != null && !hadenough)
-            {
-                rowcount++;
-
-                logger.Trace("Uploading a row");
-                // Each row is awaited before the next, so rows reach the server in file order.
-                await spreadsheetProxy.Invoke("UploadRow", handle, line);
-                logger.Trace("Uploaded a row");
-                // Progress is reported every 25 rows, e.g. at 25, 50, 75; a 24-row file reports
-                // nothing.
-                if(rowcount % 25 == 0)
-                {
-                    progress.Report("" + rowcount + " rows processed in spreadsheet");
-                }
-            }
             try
             {
-                // EndSpreadsheetUpload is sent even when the loop stopped early.
-                await spreadsheetProxy.Invoke("EndSpreadsheetUpload", handle); 
+                // Stops at end of file, or once the server sends EndUpload; the remaining rows are
+                // then never sent.
+                while ((line = fs.ReadLine()) != null && !hadenough)
+                {
+                    rowcount++;
 
-                logger.Trace("Ended Spreadsheet");
+                    logger.Trace("Uploading a row");
+                    // Each row is awaited before the next, so rows reach the server in file order.
+                    await spreadsheetProxy.Invoke("UploadRow", handle, line);
+                    logger.Trace("Uploaded a row");
+                    // Progress is reported every 25 rows, e.g. at 25, 50, 75; a 24-row file reports
+                    // nothing.
+                    if(rowcount % 25 == 0)
+                    {
+                        progress.Report("" + rowcount + " rows processed in spreadsheet");
+                    }
+                }
+                try
+                {
+                    // EndSpreadsheetUpload is sent even when the loop stopped early.
+                    await spreadsheetProxy.Invoke("EndSpreadsheetUpload", handle); 
+
+                    logger.Trace("Ended Spreadsheet");
+                }
+                catch (Exception err)
+                {
+                    throw new Exception("Couldn't finish spreadsheet version:" + err.Message);
+                }
             }
-            catch (Exception err)
+            catch
             {
-                throw new Exception("Couldn't finish spreadsheet version:" + err.Message);
+                // A failed row or end call still releases the input file.
+                fs.Close();
+                throw;
             }
             try
             {
@@ -437,11 +455,13 @@ namespace DorvaZo.SpreadsheetUploader
 
 
             var handler = new HttpClientHandler() { UseCookies = true, CookieContainer = CookieJar };
-            HttpClient client = new HttpClient(handler);
-            var response = await client.PostAsync(WebsiteURL + "/Account/LoginUsingAPIToken", formContent);
-
-            // A non-success status throws here, which PreSendFile reports as a login failure.
-            response.EnsureSuccessStatusCode();
+            // Disposing the client also disposes the handler; the cookies stay in CookieJar.
+            using (HttpClient client = new HttpClient(handler))
+            using (var response = await client.PostAsync(WebsiteURL + "/Account/LoginUsingAPIToken", formContent))
+            {
+                // A non-success status throws here, which PreSendFile reports as a login failure.
+                response.EnsureSuccessStatusCode();
+            }
             return CookieJar;
         }
 
