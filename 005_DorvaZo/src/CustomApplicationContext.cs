@@ -79,7 +79,8 @@ namespace DorvaZo
             this.notifyIcon = new NotifyIcon(this.components)
             {
                 ContextMenuStrip = new ContextMenuStrip(),
-                Icon = new Icon(IconFileName),
+                // Loaded from beside the program, whatever the working folder is.
+                Icon = new Icon(System.IO.Path.Combine(Application.StartupPath, IconFileName)),
                 Text = DefaultTooltip,
                 Visible = true
             };

@@ -104,6 +104,25 @@ namespace DorvaZo.Tests
         }
 
         [Fact]
+        public void ArchiveWithAFolderPrintsTheLabelsInsideIt()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string archive = Path.Combine(folder, id + ".evvito");
+            using (ZipArchive zip = ZipFile.Open(archive, ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("labels/");
+                zip.CreateEntry("labels/label.zpl").Open().Write(new byte[] { (byte)'^', (byte)'X', (byte)'A' }, 0, 3);
+            }
+
+            server.ProcessFile(archive);
+
+            string label = Path.Combine(Environment.GetEnvironmentVariable("WINSPOOL_DIR") ?? "/tmp/dorvazo/spool", printer, Path.Combine(Path.GetTempPath(), id, "labels", "label.zpl").Replace('/', '_'));
+            Assert.Equal("^XA", File.ReadAllText(label));
+            Assert.False(Directory.Exists(Path.Combine(Path.GetTempPath(), id)));
+            Assert.Empty(progress.Reports.Where(r => r.StartsWith("Couldn't")));
+        }
+
+        [Fact]
         public void PdfIsPrintedInDocumentsOfAtMostTenPages()
         {
             server.ProcessFile(Pdf("ten.pdf", 10));

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -28,7 +29,8 @@ namespace DorvaZo.Tests
         }
 
         /// <summary>
-        /// Runs the watcher until the condition holds, then cancels it.
+        /// Runs the watcher until the condition holds, then cancels it; it must stop at once, even
+        /// in its sleep.
         /// </summary>
         private static void Watch(Settings sett, Recorder progress, Func<bool> until)
         {
@@ -36,7 +38,7 @@ namespace DorvaZo.Tests
             Task watcher = Task.Run(() => new SpreadsheetDirWatcherTask(sett, progress).Start(cancel.Token));
             Assert.True(Recorder.WaitFor(until, 40), string.Join("\n", progress.Reports));
             cancel.Cancel();
-            watcher.Wait();
+            Assert.True(watcher.Wait(3000), "The watcher did not stop when cancelled");
         }
 
         [Fact]
@@ -68,18 +70,72 @@ namespace DorvaZo.Tests
         }
 
         [Fact]
-        public void FileTheServerIgnoresIsOnlyMovedToProcessed()
+        public void FileTheServerIgnoresIsOnlyMovedToProcessedAndAnEmptyFileWaits()
         {
             string folder = Path.Combine(Path.GetTempPath(), "sheets-" + Guid.NewGuid().ToString("N"));
             Settings sett = Watching(folder);
             File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a spreadsheet\r\n");
+            File.WriteAllText(Path.Combine(folder, "empty.csv"), "");
             var progress = new Recorder();
+            var since = new Stopwatch();
 
-            Watch(sett, progress, () => Directory.Exists(Path.Combine(folder, "Processed")) && Directory.GetFiles(folder).Length == 0);
+            Watch(sett, progress, () =>
+            {
+                if (!since.IsRunning && Directory.Exists(Path.Combine(folder, "Processed")) && !File.Exists(Path.Combine(folder, "notes.txt")))
+                    since.Start();
+                return since.Elapsed.TotalSeconds > 1;
+            });
 
             Assert.Single(Directory.GetFiles(Path.Combine(folder, "Processed"), "*_notes.txt"));
-            Assert.Empty(Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Where(f => !f.Contains("Processed")));
+            Assert.Equal(new[] { Path.Combine(folder, "empty.csv") }, Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Where(f => !f.Contains("Processed")));
+            Assert.Single(progress.Reports.Where(r => r.StartsWith("File found")));
             Assert.DoesNotContain(progress.Reports, r => r.StartsWith("File processed"));
+        }
+
+        [Fact]
+        public void FileTheServerRefusesWaitsForTheBackOff()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "sheets-" + Guid.NewGuid().ToString("N"));
+            Settings sett = Watching(folder);
+            sett.SpreadsheetConfigNumber = 2;
+            File.WriteAllText(Path.Combine(folder, "orders.csv"), "REF1,Ann Smith,Acme,1 High Street,London,SW1A 1AA,GB,1.5\r\n");
+            var progress = new Recorder();
+            var since = new Stopwatch();
+
+            Watch(sett, progress, () =>
+            {
+                if (!since.IsRunning && progress.Reports.Any(r => r.StartsWith("Problem: ")))
+                    since.Start();
+                return since.Elapsed.TotalSeconds > 2;
+            });
+
+            Assert.Equal("Problem: Couldn't start spreadsheet upload, reason:Unknown spreadsheet configuration 2", Assert.Single(progress.Reports.Where(r => r.StartsWith("Problem"))));
+            Assert.True(File.Exists(Path.Combine(folder, "orders.csv")));
+        }
+
+        [Fact]
+        public void FileWhoseUploadBreaksOffGoesToTheErrorFolder()
+        {
+            string id = Guid.NewGuid().ToString("N");
+            string folder = Path.Combine(Path.GetTempPath(), "sheets-" + id);
+            using (var server = new StandIn())
+            {
+                Settings sett = server.Settings();
+                sett.SpreadsheetDirectory = folder;
+                Directory.CreateDirectory(folder);
+                File.WriteAllLines(Path.Combine(folder, id + ".csv"), Enumerable.Repeat("REF,too,few,fields", 5000));
+                var progress = new Recorder();
+
+                Watch(sett, progress, () =>
+                {
+                    if (Directory.Exists(Path.Combine(folder, "Processed")) && Directory.GetFiles(Path.Combine(folder, "Processed")).Length > 0)
+                        server.Server.Stop();
+                    return progress.Reports.Any(r => r.StartsWith("Problem sending file"));
+                });
+
+                Assert.Single(Directory.GetFiles(Path.Combine(folder, "Error"), "*_" + id + ".csv"));
+                Assert.Empty(Directory.GetFiles(Path.Combine(folder, "Processed")));
+            }
         }
 
         [Fact]

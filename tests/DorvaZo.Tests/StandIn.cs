@@ -20,14 +20,19 @@ namespace DorvaZo.Tests
 
         public StandIn()
         {
+            Server = new StandInServer.Server(FreePort(), new Dictionary<string, string>() { [User] = Password });
+            Server.Start();
+            PrinterFolder = Path.Combine(Environment.GetEnvironmentVariable("WINSPOOL_DIR") ?? "/tmp/dorvazo/spool", Printer);
+            Directory.CreateDirectory(PrinterFolder);
+        }
+
+        public static int FreePort()
+        {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            Server = new StandInServer.Server(port, new Dictionary<string, string>() { [User] = Password });
-            Server.Start();
-            PrinterFolder = Path.Combine(Environment.GetEnvironmentVariable("WINSPOOL_DIR") ?? "/tmp/dorvazo/spool", Printer);
-            Directory.CreateDirectory(PrinterFolder);
+            return port;
         }
 
         public Settings Settings(string password = Password) => new Settings()

@@ -17,12 +17,13 @@ namespace DorvaZo.Controls {
         private delegate void BoolArgReturningVoidDelegate(bool text);
         
         /// <summary>
-        /// May be called from the background task, so the change is marshalled onto the UI thread.
+        /// May be called from the background task, so the change is posted onto the UI thread
+        /// through the menu that owns the item, which is set even before the menu is first shown.
         /// </summary>
         protected void SetChecked(bool setchecked) {
             BoolArgReturningVoidDelegate del = new BoolArgReturningVoidDelegate(SetChecked);
-            if (GetCurrentParent().InvokeRequired) {
-                GetCurrentParent().Invoke(del, new object[] { setchecked });
+            if (Owner.InvokeRequired) {
+                Owner.BeginInvoke(del, new object[] { setchecked });
             } else {
                 this.Checked = setchecked;
             }
@@ -62,8 +63,8 @@ namespace DorvaZo.Controls {
         }
 
         public virtual void StopTask() {
-            // ignorestop skips the wait when the task unticked itself. Waiting here on the UI
-            // thread would block the Invoke that task is making.
+            // ignorestop skips the wait when the task unticked itself. The task's SetChecked only
+            // posts to the UI thread, so it never waits on this Wait.
             if (!ignorestop && t != null &&  t.Status != TaskStatus.Canceled && t.Status != TaskStatus.Faulted && t.Status != TaskStatus.RanToCompletion) {
                 cancelsource.Cancel();
                 t.Wait();

@@ -61,18 +61,19 @@ namespace DorvaZo.PrintClient
 			
 
 				progress.Report("Print Server connected");
+				// Registered once per connection and released when it is dropped.
+				CancellationTokenRegistration closer = ct.Register( () => {
+					tmp.Close();
+				});
 				while (true)
 				{
 
 					ct.ThrowIfCancellationRequested();
-					// Registered again on every loop pass, so callbacks pile up for as long as the
-					// connection lives.
-					ct.Register( () => {
-						tmp.Close();
-					});
 					try
 					{
-						await sr.ReadLineAsync();
+						// A null line means the server closed the stream, which is a disconnect.
+						if (await sr.ReadLineAsync() == null)
+							throw new EndOfStreamException();
 						progress.Report("Got Print Job");
 						await ProcessPrintJobs(apich, psch, sett.Account, sett.PrinterQueueNumber, sett.PrinterName);
 					}
@@ -83,6 +84,8 @@ namespace DorvaZo.PrintClient
 						ct.ThrowIfCancellationRequested();
 						//we couldn't connect to the server
 						progress.Report("Server disconnected, reconnecting");
+						closer.Dispose();
+						sr.Dispose();
 						break;
 					}
 				}

@@ -36,13 +36,14 @@ namespace DorvaZo.PrintClient
 				async (observer, cancellationtoken) => {
 					//get the pushdata stream
 					var stream = await psch.hc.GetStreamAsync("NewJobPush/" + sett.Account + "/" + sett.PrinterQueueNumber);
+					// Disposing the subscription closes the stream, which ends the read below.
+					cancellationtoken.Register(() => stream.Close());
 
-					// A second reader over the same stream may buffer past the first line, so data
-					// meant for the loop reader can be lost.
-					await new StreamReader(stream).ReadLineAsync();//initial response
-
+					// One reader takes the initial response and every line after it, so lines that
+					// arrive together with the first are not lost.
 					using (StreamReader reader = new StreamReader(stream))
 					{
+						await reader.ReadLineAsync();//initial response
 						while (true)
 						{
 							// EndOfStream can block on a network stream until data arrives or the

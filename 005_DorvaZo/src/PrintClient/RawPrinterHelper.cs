@@ -119,10 +119,17 @@ namespace DorvaZo.PrintClient
             // the string to ANSI text.
             pBytes = Marshal.StringToCoTaskMemAnsi(szString);
 
-            // Send the converted ANSI string to the printer.
-            SendBytesToPrinter(szPrinterName, pBytes, dwCount, Filename);
-            // Memory from StringToCoTaskMemAnsi must be released with FreeCoTaskMem.
-            Marshal.FreeCoTaskMem(pBytes);
+            try
+            {
+                // Send the converted ANSI string to the printer.
+                SendBytesToPrinter(szPrinterName, pBytes, dwCount, Filename);
+            }
+            finally
+            {
+                // Memory from StringToCoTaskMemAnsi must be released with FreeCoTaskMem, even
+                // when printing fails.
+                Marshal.FreeCoTaskMem(pBytes);
+            }
 
             return true;
         }

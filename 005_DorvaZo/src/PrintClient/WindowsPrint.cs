@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.IO.Compression;
+using System.Runtime.InteropServices;
 
 namespace DorvaZo.PrintClient
 {
@@ -25,10 +26,18 @@ namespace DorvaZo.PrintClient
 				return;
 
 
-			// ASCII decoding turns bytes above 127 into '?', so binary content inside labels is
-			// changed.
-			string mystring = System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(input.RawPrintData));
-			RawPrinterHelper.SendStringToPrinter(PrinterName, mystring, input.Name);
+			// The label's bytes go to the printer unchanged, accented text included.
+			byte[] mybytes = Convert.FromBase64String(input.RawPrintData);
+			IntPtr pBytes = Marshal.AllocCoTaskMem(mybytes.Length);
+			try
+			{
+				Marshal.Copy(mybytes, 0, pBytes, mybytes.Length);
+				RawPrinterHelper.SendBytesToPrinter(PrinterName, pBytes, mybytes.Length, input.Name);
+			}
+			finally
+			{
+				Marshal.FreeCoTaskMem(pBytes);
+			}
 		}
 	}
 }

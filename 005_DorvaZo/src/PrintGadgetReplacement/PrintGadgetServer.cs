@@ -104,13 +104,13 @@ namespace DorvaZo.PrintGadgetReplacement
 
 
 				if (ct.IsCancellationRequested)
-					return;
+					throw new OperationCanceledException(ct);
 
-				// A new single-use pipe instance per message. WaitForConnectionAsync gets no
-				// token, so cancellation is only seen after the next connection.
+				// A new single-use pipe instance per message. Cancellation also ends the wait
+				// for a connection.
 				using (NamedPipeServerStream pipeServer = new NamedPipeServerStream("evvitoprint" + Environment.UserDomainName + "-" + Environment.UserName, PipeDirection.In))
 				{
-					await pipeServer.WaitForConnectionAsync();
+					await pipeServer.WaitForConnectionAsync(ct);
 
 					try {
 						using (StreamReader sr = new StreamReader(pipeServer))
@@ -148,7 +148,7 @@ namespace DorvaZo.PrintGadgetReplacement
 					}
 					else
 					{
-						foreach (string file in Directory.GetFiles(extractPath))
+						foreach (string file in Directory.GetFiles(extractPath, "*", SearchOption.AllDirectories))
 						{
 							File.Delete(file);
 						}
@@ -172,7 +172,10 @@ namespace DorvaZo.PrintGadgetReplacement
 								_progress.Report("Skipping entry " + entry.FullName + " outside of " + extractPath);
 								continue;
 							}
-							entry.ExtractToFile(destination);
+							// Folder entries only make their folder; files get theirs made first.
+							Directory.CreateDirectory(Path.GetDirectoryName(destination));
+							if (entry.Name.Length > 0)
+								entry.ExtractToFile(destination);
 						}
 					}
 
@@ -180,7 +183,7 @@ namespace DorvaZo.PrintGadgetReplacement
 					//printing
 
 
-					foreach (string file in Directory.GetFiles(extractPath))
+					foreach (string file in Directory.GetFiles(extractPath, "*", SearchOption.AllDirectories))
 					{
 						try
 						{
@@ -196,6 +199,7 @@ namespace DorvaZo.PrintGadgetReplacement
 										foreach (var pdf in pdfs)
 										{
 											PdfPrint(pdf, setts.PrinterName);
+											pdf.Close();
 										}
 									}
 									else
@@ -206,9 +210,7 @@ namespace DorvaZo.PrintGadgetReplacement
 								}
 								catch (Exception) {
 									System.Console.Error.WriteLine("failed to print pdf " + file);
-									// Waits for a key press on the console inside a tray app,
-									// which blocks this loop until input arrives.
-									Console.ReadKey();
+									_progress.Report("failed to print pdf " + file);
 								}
 							}
 							else if (file.EndsWith(".png", StringComparison.OrdinalIgnoreCase) || file.EndsWith(".jpg", StringComparison.OrdinalIgnoreCase) || file.EndsWith(".gif", StringComparison.OrdinalIgnoreCase))
@@ -231,7 +233,7 @@ namespace DorvaZo.PrintGadgetReplacement
 						{
 							File.Delete(file);
 						}
-						Directory.Delete(extractPath);
+						Directory.Delete(extractPath, true);
 					}
 					catch (Exception e) {
 						_progress.Report("Couldn't delete Because " + e.ToString());
@@ -248,6 +250,7 @@ namespace DorvaZo.PrintGadgetReplacement
 							var pdfs = SplitPDFs(doc);
 							foreach (var pdf in pdfs) {
 								PdfPrint(pdf, setts.PrinterName);
+								pdf.Close();
 							}
 						}
 						else

@@ -55,11 +55,11 @@ namespace DorvaZo.SpreadsheetTask
 					return;
 				}
 
-				// This blocks the thread rather than awaiting, so cancellation is only noticed
-				// after the sleep ends.
+				// This blocks the thread rather than awaiting, but cancellation ends the wait at
+				// once, so unticking does not hold the UI thread for the rest of the sleep.
 				if (failedstate)
-					System.Threading.Thread.Sleep(failedloopwait);
-				else System.Threading.Thread.Sleep(5000);
+					ct.WaitHandle.WaitOne(failedloopwait);
+				else ct.WaitHandle.WaitOne(5000);
 				failedstate = false;
 
 				// Only checked here, not in the constructor, so a relative path surfaces as an
@@ -71,7 +71,8 @@ namespace DorvaZo.SpreadsheetTask
 				}
 				FileInfo[] fileList;
 				// Keeps draining the directory without the 5 s pause until a listing comes back
-				// empty; only fileList[0] is handled per pass.
+				// empty; only fileList[0] is handled per pass, and a failure leaves the loop so
+				// the back-off sleep comes first.
 				do
 				{
 					if (ct.IsCancellationRequested)
@@ -80,7 +81,8 @@ namespace DorvaZo.SpreadsheetTask
 					try
 					{
 						DirectoryInfo diSource = new DirectoryInfo(sett.SpreadsheetDirectory);
-						fileList = diSource.GetFiles();
+						// Zero-length files are left out, since they are never moved.
+						fileList = diSource.GetFiles().Where(f => f.Length > 0).ToArray();
 					}
 
 					catch (Exception e)
@@ -110,7 +112,7 @@ namespace DorvaZo.SpreadsheetTask
 						}
 
 						// Zero-length files get no moves and no upload, so they stay in the
-						// directory and are picked up again on the next listing.
+						// directory and are picked up once something is written to them.
 						if (thisFile.Length > 0)
 						{
 							logger.Trace("Making output directories");
@@ -197,16 +199,25 @@ namespace DorvaZo.SpreadsheetTask
 								progress.Report("Problem: " + e.Message);
 								failedstate = true;
 								AdvanceFailedStateTime();
-								// continue goes to the do-while check, which re-lists and
-								// immediately retries the same file without the back-off sleep;
-								// failedstate only affects the next outer pass.
-								continue;
+								// The file was not moved, so it is tried again after the back-off.
+								break;
 							}
 
 							// The move has to come first so the next listing does not find the
 							// file again; after MoveTo, thisFile.FullName points at the processed
-							// copy, which is what gets uploaded.
-							thisFile.MoveTo(string.Format("{0}\\{1}_{2}", FQProcessedPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss"), thisFile.Name));
+							// copy, which is what gets uploaded. A file still being written or
+							// locked is tried again after the back-off.
+							try
+							{
+								thisFile.MoveTo(string.Format("{0}\\{1}_{2}", FQProcessedPath, DateTime.Now.ToString("yyyy-MM-dd-HHmmss"), thisFile.Name));
+							}
+							catch (Exception e)
+							{
+								progress.Report("Problem moving file: " + e.Message);
+								failedstate = true;
+								AdvanceFailedStateTime();
+								break;
+							}
 
 							if (!filerejected)
 							{
@@ -221,7 +232,11 @@ namespace DorvaZo.SpreadsheetTask
 									progress.Report("Problem sending file: " + e.Message);
 									failedstate = true;
 									AdvanceFailedStateTime();
-									continue;
+									// Rows may have reached the server already, so the file is not
+									// sent again but put in the error directory for the user.
+									if (errordir != null)
+										thisFile.MoveTo(string.Format("{0}\\{1}", errordir, thisFile.Name));
+									break;
 								}
 
 								logger.Trace("Begin Finish File");
@@ -234,7 +249,9 @@ namespace DorvaZo.SpreadsheetTask
 									progress.Report("Problem finishing file: " + e.Message);
 									failedstate = true;
 									AdvanceFailedStateTime();
-									continue;
+									if (errordir != null)
+										thisFile.MoveTo(string.Format("{0}\\{1}", errordir, thisFile.Name));
+									break;
 								}
 								logger.Info("File processed " + thisFile);
 								progress.Report("File processed " + thisFile);
