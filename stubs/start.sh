@@ -42,5 +42,5 @@ TXT
 
 ARGS=()
 [ $# -ge 1 ] && ARGS=("$(realpath "$1")")
-cd "$ROOT/005_DorvaZo/bin/Debug/net48"
+cd "$ROOT/DorvaZo/bin/Debug/net48"
 exec mono DorvaZo.exe "${ARGS[@]}"
