@@ -58,8 +58,7 @@ namespace DorvaZo.PrintClient
         // Returns true on success, throws on failure.
         public static bool SendBytesToPrinter(string szPrinterName, IntPtr pBytes, Int32 dwCount, string Filename)
         {
-            // Receives the number of bytes WritePrinter reports as written.
-            Int32 dwError = 0;
+            Int32 dwWritten = 0;
             System.IntPtr hPrinter = new System.IntPtr(0);
             DOCINFOA di = new DOCINFOA();
 
@@ -80,7 +79,7 @@ namespace DorvaZo.PrintClient
                     if (StartPagePrinter(hPrinter))
                     {
                         // And finally, write the data to the printer
-                        bSuccess = WritePrinter(hPrinter, pBytes, dwCount, out dwError);
+                        bSuccess = WritePrinter(hPrinter, pBytes, dwCount, out dwWritten);
                         // Each open step is closed in reverse order even when the step inside it
                         // failed, so the page, document and handle are never left open.
                         EndPagePrinter(hPrinter);
@@ -95,7 +94,6 @@ namespace DorvaZo.PrintClient
             // write ends up here; callers get true or an exception, never false.
             if (!bSuccess)
             {
-                Marshal.GetLastWin32Error();
                 // Turns the Win32 error code into its system message text.
                 string werr = new Win32Exception(Marshal.GetLastWin32Error()).Message;
                 throw new System.Exception("Printing Error: " + werr);

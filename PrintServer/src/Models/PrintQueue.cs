@@ -41,7 +41,7 @@ namespace PrintServer.Models
                 
             // Retries TryDequeue up to 20 times; another consumer can empty the queue between the
             // Count check and the dequeue, so a failed take loops again.
-            for (int interlockooutaNum = 0; interlockooutaNum < 20; interlockooutaNum++)
+            for (int attempt = 0; attempt < 20; attempt++)
             {
                 if (ThePrintQueue.Count == 0)
                 {
