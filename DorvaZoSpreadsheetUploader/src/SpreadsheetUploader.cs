@@ -230,8 +230,7 @@ namespace DorvaZo.SpreadsheetUploader
             {
                 // originalfilename lets the server see the user's file name when a copy is
                 // uploaded.
-                var tx = await spreadsheetProxy.Invoke<Guid>("StartSpreadsheetUpload", DesktopSpreadsheetConfigurationId,  originalfilename ?? inputfilename,Account);
-                handle = tx;
+                handle = await spreadsheetProxy.Invoke<Guid>("StartSpreadsheetUpload", DesktopSpreadsheetConfigurationId,  originalfilename ?? inputfilename,Account);
             }
             catch (Exception err)
             {
@@ -261,7 +260,7 @@ namespace DorvaZo.SpreadsheetUploader
 
             // Protocol 2.0 or later is required; for example 1.5 is rejected before any file is
             // created.
-            if (dscc.ProtocolVersion < (decimal)2.0)
+            if (dscc.ProtocolVersion < 2.0m)
             {
                 logger.Error("Server software too old (not version 2)");
                 hubConnection.Stop();

@@ -14,7 +14,7 @@ namespace DorvaZo.Controls {
         public Task t { get; set; }
         protected CancellationTokenSource cancelsource;
         protected Progress<string> OutputProgress;
-        private delegate void BoolArgReturningVoidDelegate(bool text);
+        private delegate void BoolArgReturningVoidDelegate(bool setchecked);
         
         /// <summary>
         /// May be called from the background task, so the change is posted onto the UI thread
@@ -57,8 +57,7 @@ namespace DorvaZo.Controls {
                 Settings sett = new Settings();
                 sett.Load();
                 CancellationToken ct = cancelsource.Token;
-                IProgress<string> abc = OutputProgress;
-                t = Task.Run(async () => await MenuTask(ct, abc, sett));
+                t = Task.Run(async () => await MenuTask(ct, OutputProgress, sett));
             }
         }
 

@@ -42,13 +42,12 @@ namespace DorvaZo.PrintClient
 				var stream = await psch.hc.GetStreamAsync("NewJobPush/" + sett.Account + "/" + sett.PrinterQueueNumber);
 
 
-				Stream tmp = stream;
 				//anticipate server disconnect
-				tmp.ReadTimeout = 1000;
+				stream.ReadTimeout = 1000;
 				StreamReader sr;
 				try
 				{
-					sr = new StreamReader(tmp);
+					sr = new StreamReader(stream);
 					await sr.ReadLineAsync();//initial response
 				}
 				catch (Exception)
@@ -63,7 +62,7 @@ namespace DorvaZo.PrintClient
 				progress.Report("Print Server connected");
 				// Registered once per connection and released when it is dropped.
 				CancellationTokenRegistration closer = ct.Register( () => {
-					tmp.Close();
+					stream.Close();
 				});
 				while (true)
 				{

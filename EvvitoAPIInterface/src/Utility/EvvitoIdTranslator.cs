@@ -20,8 +20,7 @@ namespace Evvito.API.Interface.Utility
 			// 3, server 1, backend 5 gives 844424930131968 + 1099511627776 + 5 = 845524441759749.
 			// A server number above 255 spills into the provider bits, and a provider ID of 32768
 			// or more sets the sign bit.
-			long apiShipmentId = ((long)ServiceProviderId << 48) | (ServerNumber << 40) | (BackendEvvitoShipmentId & 0xFFFFFFFFFF);
-			return apiShipmentId;
+			return ((long)ServiceProviderId << 48) | (ServerNumber << 40) | (BackendEvvitoShipmentId & 0xFFFFFFFFFF);
 		}
 		/// <summary>
 		/// Extracts the internal backend shipment number (the lower 40 bits)
