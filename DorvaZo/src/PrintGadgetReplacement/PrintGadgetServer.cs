@@ -18,8 +18,7 @@ using DorvaZo.Models;
 namespace DorvaZo.PrintGadgetReplacement
 {
 	/// <summary>
-	/// Server and client must derive the same name; the server builds it inline, so both places
-	/// have to change together.
+	/// Server and client must derive the same name, so both take it from here.
 	/// </summary>
 	public static class PipeNameGenerator
 	{
@@ -108,7 +107,7 @@ namespace DorvaZo.PrintGadgetReplacement
 
 				// A new single-use pipe instance per message. Cancellation also ends the wait
 				// for a connection.
-				using (NamedPipeServerStream pipeServer = new NamedPipeServerStream("evvitoprint" + Environment.UserDomainName + "-" + Environment.UserName, PipeDirection.In))
+				using (NamedPipeServerStream pipeServer = new NamedPipeServerStream(PipeNameGenerator.GetPipeName(), PipeDirection.In))
 				{
 					await pipeServer.WaitForConnectionAsync(ct);
 
